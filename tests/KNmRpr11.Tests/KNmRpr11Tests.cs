@@ -14,7 +14,7 @@ namespace KNmRpr11BD.Tests
     {
         private readonly int puerto;
         private ServiceHost servidor;
-        private object ownerData = null;
+        private object ownerData;
 
         public KNmRpr11Tests()
         {
@@ -30,13 +30,19 @@ namespace KNmRpr11BD.Tests
             this.servidor.Abort();
         }
 
-        private KNmRpr11 Conectar(string clave = "secreto")
+        private KNmRpr11 Crear()
         {
             KNmRpr11 cliente = new KNmRpr11();
             cliente.Set_Appserver("localhost:" + this.puerto, "KNmRpr11WCF");
+            return cliente;
+        }
+
+        private KNmRpr11 Conectar()
+        {
+            KNmRpr11 cliente = this.Crear();
             object datos;
             string error;
-            Assert.Equal(0, cliente.ProgramLogin(new object[] { "ana", clave }, out datos, out error));
+            Assert.Equal(0, cliente.ProgramLogin(new object[] { "ana", "secreto" }, out datos, out error));
             return cliente;
         }
 
@@ -51,8 +57,7 @@ namespace KNmRpr11BD.Tests
         [Fact]
         public void ProgramLoginDevuelveElUsuarioOElErrorDelServidor()
         {
-            KNmRpr11 cliente = new KNmRpr11();
-            cliente.Set_Appserver("localhost:" + this.puerto, "KNmRpr11WCF");
+            KNmRpr11 cliente = this.Crear();
             object datos;
             string error;
             Assert.Equal(0, cliente.ProgramLogin(new object[] { "ana", "secreto" }, out datos, out error));
@@ -107,8 +112,7 @@ namespace KNmRpr11BD.Tests
         [Fact]
         public void LosErroresDelServidorLleganComoCOMException()
         {
-            KNmRpr11 cliente = new KNmRpr11();
-            cliente.Set_Appserver("localhost:" + this.puerto, "KNmRpr11WCF");
+            KNmRpr11 cliente = this.Crear();
             Assert.Contains("Sesión no iniciada", Assert.Throws<COMException>(() => cliente.BuscarFechaServidor()).Message);
             object parametros = null;
             Assert.Contains("Proveedor no existe: Ninguno", Assert.Throws<COMException>(() => this.Conectar().AS_GetParams("Ninguno", ref parametros)).Message);
