@@ -64,6 +64,8 @@ namespace KNmRpr11BD.Tests
             Assert.Equal(new object[] { "ana" }, datos);
             Assert.Equal(1, cliente.ProgramLogin(new object[] { "ana", "" }, out datos, out error));
             Assert.Equal("Usuario o clave incorrectos", error);
+            this.servidor.Abort();
+            Assert.Equal(1, cliente.ProgramLogin(new object[] { "ana", "secreto" }, out datos, out error));
         }
 
         [Fact]
@@ -127,6 +129,22 @@ namespace KNmRpr11BD.Tests
             this.servidor.Close();
             this.servidor = Servidor.Abrir(this.puerto);
             Assert.Equal("Bogota", this.Leer(cliente, "Sedes", -1, out numero));
+        }
+
+        [Fact]
+        public void LasEscriturasNoSeRepitenTrasUnTiempoAgotado()
+        {
+            KNmRpr11 cliente = this.Conectar();
+            KNmRpr11 otro = this.Conectar();
+            int numero;
+            object salida;
+            string error;
+            cliente.AS_ApplyUpdates("Turnos", "Diurno", 0, out numero, ref this.ownerData);
+            this.servidor.Close();
+            this.servidor = Servidor.Abrir(this.puerto);
+            Assert.Throws<COMException>(() => cliente.AS_ApplyUpdates("Turnos", "Nocturno", 0, out numero, ref this.ownerData));
+            Assert.Throws<COMException>(() => otro.EjecutarSQL(new object[] { "UPDATE Turnos" }, out salida, out error));
+            Assert.Equal("Diurno", this.Leer(cliente, "Turnos", -1, out numero));
         }
 
         [Fact]

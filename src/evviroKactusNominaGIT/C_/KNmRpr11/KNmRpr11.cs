@@ -67,15 +67,10 @@ namespace KNmRpr11BD
                 }
                 return obj3;
             }
-            catch (TimeoutException)
+            catch (TimeoutException exception3)
             {
                 this.InicializaServer();
-                object obj4 = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (obj4 == null)
-                {
-                    return DBNull.Value;
-                }
-                return obj4;
+                throw new COMException(exception3.GetType().FullName + Message);
             }
             catch (Exception exception2)
             {
@@ -381,13 +376,10 @@ namespace KNmRpr11BD
                 pDataOUT = objArray2;
                 return num;
             }
-            catch (TimeoutException)
+            catch (TimeoutException exception3)
             {
                 this.InicializaServer();
-                objArray = (object[])pDataIN;
-                num = this.com.EjecutarSQL(objArray, out objArray2, out pStError);
-                pDataOUT = objArray2;
-                return num;
+                throw new COMException(exception3.GetType().FullName + "  " + Message);
             }
             catch (Exception exception2)
             {
@@ -490,13 +482,13 @@ namespace KNmRpr11BD
             {
                 p_data_out = 0;
                 p_txtError = exception2.Message;
-                return 0;
+                return 1;
             }
             catch (TimeoutException exception3)
             {
                 p_data_out = 0;
                 p_txtError = exception3.Message;
-                return 0;
+                return 1;
             }
             catch (Exception exception4)
             {
