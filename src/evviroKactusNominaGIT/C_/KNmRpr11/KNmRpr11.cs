@@ -43,15 +43,14 @@ namespace KNmRpr11BD
 
         public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
         {
-            object obj2;
             try
             {
-                obj2 = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (obj2 == null)
+                object resultado = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (resultado == null)
                 {
                     return DBNull.Value;
                 }
-                return obj2;
+                return resultado;
             }
             catch (FaultException exception)
             {
@@ -60,12 +59,12 @@ namespace KNmRpr11BD
             catch (CommunicationException)
             {
                 this.InicializaServer();
-                object obj3 = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (obj3 == null)
+                object resultado = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (resultado == null)
                 {
                     return DBNull.Value;
                 }
-                return obj3;
+                return resultado;
             }
             catch (TimeoutException exception3)
             {
@@ -80,18 +79,18 @@ namespace KNmRpr11BD
 
         public object AS_DataRequest(string ProviderName, object Data)
         {
-            object[] objArray;
+            object[] datos;
             if (!(Data is DBNull))
             {
-                objArray = (object[])Data;
+                datos = (object[])Data;
             }
             else
             {
-                objArray = new object[] { "" };
+                datos = new object[] { "" };
             }
             try
             {
-                return this.com.AS_DataRequest(ProviderName, objArray);
+                return this.com.AS_DataRequest(ProviderName, datos);
             }
             catch (FaultException exception)
             {
@@ -100,7 +99,7 @@ namespace KNmRpr11BD
             catch (CommunicationException)
             {
                 this.InicializaServer();
-                return this.com.AS_DataRequest(ProviderName, objArray);
+                return this.com.AS_DataRequest(ProviderName, datos);
             }
             catch (TimeoutException exception2)
             {
@@ -196,20 +195,20 @@ namespace KNmRpr11BD
             {
                 Params = "";
             }
-            object[] objArray;
+            object[] parametros;
             if ((Params is object[]) && !(Params is DBNull))
             {
-                objArray = (object[])Params;
+                parametros = (object[])Params;
             }
             else
             {
-                objArray = new object[] { Params };
+                parametros = new object[] { Params };
             }
             try
             {
-                object obj2 = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref objArray, ref OwnerData);
+                object resultado = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref parametros, ref OwnerData);
                 Params = "";
-                return obj2;
+                return resultado;
             }
             catch (FaultException exception)
             {
@@ -218,16 +217,16 @@ namespace KNmRpr11BD
             catch (CommunicationException)
             {
                 this.InicializaServer();
-                object obj3 = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref objArray, ref OwnerData);
+                object resultado = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref parametros, ref OwnerData);
                 Params = "";
-                return obj3;
+                return resultado;
             }
             catch (TimeoutException)
             {
                 this.InicializaServer();
-                object obj4 = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref objArray, ref OwnerData);
+                object resultado = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref parametros, ref OwnerData);
                 Params = "";
-                return obj4;
+                return resultado;
             }
             catch (Exception exception2)
             {
@@ -264,8 +263,7 @@ namespace KNmRpr11BD
         {
             try
             {
-                object[] objArray = (object[])pDataIN;
-                this.com.AsignaEmpresa(objArray);
+                this.com.AsignaEmpresa((object[])pDataIN);
             }
             catch (FaultException exception)
             {
@@ -313,10 +311,9 @@ namespace KNmRpr11BD
         {
             try
             {
-                object[] objArray = (object[])pArrPrograma;
-                object[] objArray2;
-                this.com.BuscarPathProgramaArreglo(objArray, pStParams, pStTipUsua, pStCodUsua, out objArray2);
-                pDataOUT = objArray2;
+                object[] datosSalida;
+                this.com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out datosSalida);
+                pDataOUT = datosSalida;
             }
             catch (FaultException exception)
             {
@@ -354,15 +351,13 @@ namespace KNmRpr11BD
 
         public int EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError)
         {
-            object[] objArray;
-            object[] objArray2;
-            int num;
+            object[] datosSalida;
+            int resultado;
             try
             {
-                objArray = (object[])pDataIN;
-                num = this.com.EjecutarSQL(objArray, out objArray2, out pStError);
-                pDataOUT = objArray2;
-                return num;
+                resultado = this.com.EjecutarSQL((object[])pDataIN, out datosSalida, out pStError);
+                pDataOUT = datosSalida;
+                return resultado;
             }
             catch (FaultException exception)
             {
@@ -371,10 +366,9 @@ namespace KNmRpr11BD
             catch (CommunicationException)
             {
                 this.InicializaServer();
-                objArray = (object[])pDataIN;
-                num = this.com.EjecutarSQL(objArray, out objArray2, out pStError);
-                pDataOUT = objArray2;
-                return num;
+                resultado = this.com.EjecutarSQL((object[])pDataIN, out datosSalida, out pStError);
+                pDataOUT = datosSalida;
+                return resultado;
             }
             catch (TimeoutException exception3)
             {
@@ -389,22 +383,22 @@ namespace KNmRpr11BD
 
         public int Generic(object pDataIN, out object pDataOUT)
         {
-            object[] objArray;
-            int num;
+            object[] datos;
+            int resultado;
             if (pDataIN is DBNull)
             {
-                objArray = new object[] { "" };
+                datos = new object[] { "" };
             }
             else
             {
-                objArray = (object[])pDataIN;
+                datos = (object[])pDataIN;
             }
             try
             {
-                object[] objArray2;
-                num = this.com.Generic(objArray, out objArray2);
-                pDataOUT = objArray2;
-                return num;
+                object[] datosSalida;
+                resultado = this.com.Generic(datos, out datosSalida);
+                pDataOUT = datosSalida;
+                return resultado;
             }
             catch (FaultException exception)
             {
@@ -428,9 +422,7 @@ namespace KNmRpr11BD
         {
             try
             {
-                object[] objArray = (object[])pDataIN;
-                int num = this.com.GenerarRMT(objArray);
-                return num;
+                return this.com.GenerarRMT((object[])pDataIN);
             }
             catch (FaultException exception)
             {
@@ -468,11 +460,10 @@ namespace KNmRpr11BD
             try
             {
                 this.g_data_in = p_data_in;
-                object[] objArray = (object[])p_data_in;
-                object[] pDataOUT = null;
-                int num2 = this.com.ProgramLogin(objArray, out pDataOUT, out p_txtError);
-                p_data_out = pDataOUT;
-                return num2;
+                object[] datosSalida;
+                int resultado = this.com.ProgramLogin((object[])p_data_in, out datosSalida, out p_txtError);
+                p_data_out = datosSalida;
+                return resultado;
             }
             catch (FaultException exception)
             {
