@@ -9,19 +9,19 @@ namespace KNmRpr11BD
     [ClassInterface(ClassInterfaceType.AutoDual), ProgId("KNmRpr11BD.KNmRpr11"), Guid("4E7B0B61-0EC2-4D66-9586-5138C869A40D")]
     public class KNmRpr11 : IAppServerClient, IAppServer, IDisposable
     {
-        private ServiceReference.IKNmRpr11WCF com;
+        private ServiceReference.IKNmRpr11WCF canal;
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
-        private string g_valueA;
-        private string g_valueB;
+        private string g_servidor;
+        private string g_servicio;
         private string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
 
         public void ActualizarSalidas(string pStCodProg)
         {
             try
             {
-                this.com.ActualizarSalidas(pStCodProg);
+                this.canal.ActualizarSalidas(pStCodProg);
             }
             catch (FaultException exception)
             {
@@ -45,7 +45,7 @@ namespace KNmRpr11BD
         {
             try
             {
-                object resultado = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                object resultado = this.canal.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
                 if (resultado == null)
                 {
                     return DBNull.Value;
@@ -59,7 +59,7 @@ namespace KNmRpr11BD
             catch (CommunicationException)
             {
                 this.InicializaServer();
-                object resultado = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                object resultado = this.canal.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
                 if (resultado == null)
                 {
                     return DBNull.Value;
@@ -90,7 +90,7 @@ namespace KNmRpr11BD
             }
             try
             {
-                return this.com.AS_DataRequest(ProviderName, datos);
+                return this.canal.AS_DataRequest(ProviderName, datos);
             }
             catch (FaultException exception)
             {
@@ -99,7 +99,7 @@ namespace KNmRpr11BD
             catch (CommunicationException)
             {
                 this.InicializaServer();
-                return this.com.AS_DataRequest(ProviderName, datos);
+                return this.canal.AS_DataRequest(ProviderName, datos);
             }
             catch (TimeoutException exception2)
             {
@@ -115,7 +115,7 @@ namespace KNmRpr11BD
         {
             try
             {
-                this.com.AS_Execute(ProviderName, CommandText, ref Params, ref OwnerData);
+                this.canal.AS_Execute(ProviderName, CommandText, ref Params, ref OwnerData);
             }
             catch (FaultException exception)
             {
@@ -139,7 +139,7 @@ namespace KNmRpr11BD
         {
             try
             {
-                return this.com.AS_GetParams(ProviderName, ref OwnerData);
+                return this.canal.AS_GetParams(ProviderName, ref OwnerData);
             }
             catch (FaultException exception)
             {
@@ -148,7 +148,7 @@ namespace KNmRpr11BD
             catch (CommunicationException)
             {
                 this.InicializaServer();
-                return this.com.AS_GetParams(ProviderName, ref OwnerData);
+                return this.canal.AS_GetParams(ProviderName, ref OwnerData);
             }
             catch (TimeoutException exception2)
             {
@@ -164,7 +164,7 @@ namespace KNmRpr11BD
         {
             try
             {
-                return this.com.AS_GetProviderNames();
+                return this.canal.AS_GetProviderNames();
             }
             catch (FaultException exception)
             {
@@ -173,7 +173,7 @@ namespace KNmRpr11BD
             catch (CommunicationException)
             {
                 this.InicializaServer();
-                return this.com.AS_GetProviderNames();
+                return this.canal.AS_GetProviderNames();
             }
             catch (TimeoutException exception2)
             {
@@ -206,7 +206,7 @@ namespace KNmRpr11BD
             }
             try
             {
-                object resultado = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref parametros, ref OwnerData);
+                object resultado = this.canal.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref parametros, ref OwnerData);
                 Params = "";
                 return resultado;
             }
@@ -217,14 +217,14 @@ namespace KNmRpr11BD
             catch (CommunicationException)
             {
                 this.InicializaServer();
-                object resultado = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref parametros, ref OwnerData);
+                object resultado = this.canal.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref parametros, ref OwnerData);
                 Params = "";
                 return resultado;
             }
             catch (TimeoutException)
             {
                 this.InicializaServer();
-                object resultado = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref parametros, ref OwnerData);
+                object resultado = this.canal.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref parametros, ref OwnerData);
                 Params = "";
                 return resultado;
             }
@@ -238,7 +238,7 @@ namespace KNmRpr11BD
         {
             try
             {
-                return this.com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
+                return this.canal.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
             catch (FaultException exception)
             {
@@ -247,7 +247,7 @@ namespace KNmRpr11BD
             catch (CommunicationException)
             {
                 this.InicializaServer();
-                return this.com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
+                return this.canal.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
             catch (TimeoutException exception2)
             {
@@ -263,7 +263,7 @@ namespace KNmRpr11BD
         {
             try
             {
-                this.com.AsignaEmpresa((object[])pDataIN);
+                this.canal.AsignaEmpresa((object[])pDataIN);
             }
             catch (FaultException exception)
             {
@@ -287,7 +287,7 @@ namespace KNmRpr11BD
         {
             try
             {
-                return this.com.BuscarFechaServidor();
+                return this.canal.BuscarFechaServidor();
             }
             catch (FaultException exception)
             {
@@ -312,7 +312,7 @@ namespace KNmRpr11BD
             try
             {
                 object[] datosSalida;
-                this.com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out datosSalida);
+                this.canal.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out datosSalida);
                 pDataOUT = datosSalida;
             }
             catch (FaultException exception)
@@ -335,9 +335,9 @@ namespace KNmRpr11BD
 
         public void Dispose()
         {
-            if (this.com != null)
+            if (this.canal != null)
             {
-                IClientChannel channel = (IClientChannel)this.com;
+                IClientChannel channel = (IClientChannel)this.canal;
                 if (channel.State == CommunicationState.Faulted)
                 {
                     channel.Abort();
@@ -355,7 +355,7 @@ namespace KNmRpr11BD
             int resultado;
             try
             {
-                resultado = this.com.EjecutarSQL((object[])pDataIN, out datosSalida, out pStError);
+                resultado = this.canal.EjecutarSQL((object[])pDataIN, out datosSalida, out pStError);
                 pDataOUT = datosSalida;
                 return resultado;
             }
@@ -366,7 +366,7 @@ namespace KNmRpr11BD
             catch (CommunicationException)
             {
                 this.InicializaServer();
-                resultado = this.com.EjecutarSQL((object[])pDataIN, out datosSalida, out pStError);
+                resultado = this.canal.EjecutarSQL((object[])pDataIN, out datosSalida, out pStError);
                 pDataOUT = datosSalida;
                 return resultado;
             }
@@ -396,7 +396,7 @@ namespace KNmRpr11BD
             try
             {
                 object[] datosSalida;
-                resultado = this.com.Generic(datos, out datosSalida);
+                resultado = this.canal.Generic(datos, out datosSalida);
                 pDataOUT = datosSalida;
                 return resultado;
             }
@@ -422,7 +422,7 @@ namespace KNmRpr11BD
         {
             try
             {
-                return this.com.GenerarRMT((object[])pDataIN);
+                return this.canal.GenerarRMT((object[])pDataIN);
             }
             catch (FaultException exception)
             {
@@ -444,7 +444,7 @@ namespace KNmRpr11BD
 
         private void InicializaServer()
         {
-            this.Set_Appserver(this.g_valueA, this.g_valueB);
+            this.Set_Appserver(this.g_servidor, this.g_servicio);
             if (this.ProgramLogin(this.g_data_in, out this.g_data_out, out this.g_Txterror) == 1)
             {
                 throw new COMException(this.g_Txterror);
@@ -461,7 +461,7 @@ namespace KNmRpr11BD
             {
                 this.g_data_in = p_data_in;
                 object[] datosSalida;
-                int resultado = this.com.ProgramLogin((object[])p_data_in, out datosSalida, out p_txtError);
+                int resultado = this.canal.ProgramLogin((object[])p_data_in, out datosSalida, out p_txtError);
                 p_data_out = datosSalida;
                 return resultado;
             }
@@ -489,9 +489,9 @@ namespace KNmRpr11BD
 
         public void Set_Appserver(string valueA, string valueB)
         {
-            this.g_valueA = valueA;
-            this.g_valueB = valueB;
-            this.com = new KactusDiscovery.ServiceWrapper<ServiceReference.IKNmRpr11WCF>(valueA, valueB).Channel;
+            this.g_servidor = valueA;
+            this.g_servicio = valueB;
+            this.canal = new KactusDiscovery.ServiceWrapper<ServiceReference.IKNmRpr11WCF>(valueA, valueB).Channel;
         }
     }
 }

@@ -6,10 +6,10 @@ namespace KactusDiscovery
     {
         private T channel;
 
-        // valueA: "servidor:puerto" del servidor de aplicaciones; valueB: nombre del servicio.
-        public ServiceWrapper(string valueA, string valueB)
+        // servidor: "servidor:puerto" del servidor de aplicaciones; servicio: nombre del servicio.
+        public ServiceWrapper(string servidor, string servicio)
         {
-            ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://" + valueA + "/" + valueB));
+            ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://" + servidor + "/" + servicio));
             this.channel = factory.CreateChannel();
         }
 
